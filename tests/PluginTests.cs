@@ -118,4 +118,18 @@ public class PluginTests
         game.Update();
         Assert.Equal((false, 0), (Plugin.FivePebblesReroute, Plugin.rerouteCounter));
     }
+
+    [Fact]
+    public void ShutDownAndNewSessionClearMemory()
+    {
+        StartGame();
+        game.Update();
+        Assert.Same(player, Plugin.MyPlayer);
+        game.ShutDownProcess();
+        Assert.All(new object[] { Plugin.MyRoom, Plugin.MyPlayer, Plugin.MyOracle, Plugin.MySSOracleBehaviour }, Assert.Null);
+        StartGame();
+        game.Update();
+        new GameSession(game);
+        Assert.All(new object[] { Plugin.MyRoom, Plugin.MyPlayer, Plugin.MyOracle, Plugin.MySSOracleBehaviour }, Assert.Null);
+    }
 }

@@ -102,6 +102,10 @@ public class ForcePebblesCutscene : BaseUnityPlugin
 
     private void ClearMemory()
     {
+        MyRoom = null;
+        MyPlayer = null;
+        MyOracle = null;
+        MySSOracleBehaviour = null;
     }
 
 
