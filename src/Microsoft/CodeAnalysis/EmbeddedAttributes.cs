@@ -16,6 +16,6 @@ namespace System.Runtime.CompilerServices
     {
         public readonly int Version;
 
-        public RefSafetyRulesAttribute(int A) => this.Version = A;
+        public RefSafetyRulesAttribute(int version) => this.Version = version;
     }
 }
