@@ -171,8 +171,8 @@ public class ForcePebblesCutscene : BaseUnityPlugin
         // visited before (redHasVisitedPebbles) or the validation option is set; otherwise the
         // game's own flow runs.
         if (!FivePebblesReroute && (MySSOracleBehaviour.action == SSOracleBehavior.Action.MeetWhite_Shocked) && 
-            ((((MyOracle.room.game).manager.rainWorld).progression.miscProgressionData.redHasVisitedPebbles) || 
-            (((MyOracle.room.game).manager.rainWorld).options.validation)))
+            (MyOracle.room.game.manager.rainWorld.progression.miscProgressionData.redHasVisitedPebbles || 
+            MyOracle.room.game.manager.rainWorld.options.validation))
         {
             // With ForceMark off, a player who entered already carrying the mark keeps the
             // unmodified behaviour.
